@@ -35,7 +35,6 @@ public class GameManager : MonoBehaviour {
         string sacrificeDrop = string.Empty;
         string usedItem = string.Empty;
 
-        int num = 1;
         ReceiveDrop[] allReceivers = FindObjectsOfType<ReceiveDrop>();
         foreach (ReceiveDrop dropReceiver in allReceivers)
         {
@@ -64,7 +63,6 @@ public class GameManager : MonoBehaviour {
             // only affects the next round.
             kamiScript.ReevaluateKamiMood(blessDrop, sacrificeDrop);
             kamiScript.EvaluateUseBoost(usedItem);
-            num++;
 
             // All kamis are updated before the game ends, so the final score includes this round's
             // changes.
